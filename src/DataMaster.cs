@@ -1,0 +1,83 @@
+using DarkTonic.MasterAudio;
+using UnityEngine;
+using System.Collections;
+using GameSparks.Core;
+using GameSparks.Api.Responses;
+using GameSparks.Api.Requests;
+using System;
+using System.Collections.Generic;
+
+/// <summary>
+/// Raises the daily-reward event on first play and whenever stored play time plus offline time
+/// reaches a whole day.
+/// </summary>
+public class DataMaster : MonoBehaviour
+{
+    public delegate void ClaimReward();
+    public static event ClaimReward OnClaimReward;
+    DateTime currentDate;
+    DateTime oldDate;
+
+    void Awake()
+    {
+        // A missing key reads as 0, so the first launch shows the reward once and marks the flag.
+        if (PlayerPrefs.GetInt(MyPlayerPrefs.playingForTheFirstTime, 0) == 0)
+        {
+            PlayerPrefs.SetInt(MyPlayerPrefs.playingForTheFirstTime, 1);
+            StartCoroutine(ShowDailyAward());
+        }
+
+        // Static flag keeps gameStartTime from being reset when this Awake runs again on a later
+        // scene load.
+        if (!GameConstants.updateTimeSpan)
+        {
+            GameConstants.updateTimeSpan = true;
+            Debug.Log("gameJustStarted");
+            GameConstants.gameStartTime = Convert.ToInt64(DateTime.Now.ToBinary().ToString());
+        }
+
+        currentDate = System.DateTime.Now;
+        // With no saved quit time the default is now, so the offline gap comes out as zero.
+        long temp = Convert.ToInt64(PlayerPrefs.GetString("sysString", System.DateTime.Now.ToBinary().ToString()));
+        System.TimeSpan GetDifference = System.TimeSpan.Parse(PlayerPrefs.GetString("differnce", System.TimeSpan.Zero.ToString()));
+        oldDate = System.DateTime.FromBinary(temp);
+        GameConstants.difference = GetDifference;
+        System.TimeSpan difference = currentDate.Subtract(oldDate);
+        GameConstants.difference = GameConstants.difference + difference;
+        Debug.Log("Difference: " + GameConstants.difference);
+        // Days counts whole days only: 23h59m gives 0, 1d0h1m gives 1.
+        if (GameConstants.difference.Days >= 1)
+        {
+            Debug.Log("Claim Reward");
+            ConsoliAds.Instance.LogScreen(ConsoliAds.Instance.productName + " Daily Reward Claimed ");
+            // Subtracting the span from itself zeroes the running total after a claim.
+            GameConstants.difference = GameConstants.difference - GameConstants.difference;
+            StartCoroutine(ShowDailyAward());
+        }
+    }
+
+    /// <summary>
+    /// Adds this session's length to the total and saves it with the quit time, so next launch adds
+    /// the offline gap on top.
+    /// </summary>
+    void OnApplicationQuit()
+    {
+        currentDate = System.DateTime.Now;
+        long LastDate = GameConstants.gameStartTime;
+        oldDate = System.DateTime.FromBinary(LastDate);
+        System.TimeSpan difference = currentDate.Subtract(oldDate);
+        GameConstants.difference = GameConstants.difference + difference;
+        Debug.Log(GameConstants.difference);
+        PlayerPrefs.SetString("sysString", System.DateTime.Now.ToBinary().ToString());
+        PlayerPrefs.SetString("differnce", GameConstants.difference.ToString());
+    }
+
+    IEnumerator ShowDailyAward()
+    {
+        yield return new WaitForSeconds(1f);
+        if (OnClaimReward != null)
+        {
+            OnClaimReward();
+        }
+    }
+}
