@@ -8,7 +8,7 @@ public class TrafficHandler : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-	
+		StartCoroutine (HandleTrafficCars ());
 	}
 
 	/// <summary>
