@@ -1,0 +1,23 @@
+using UnityEngine;
+
+/// <summary>
+/// Intro cut scene of the bus blast level. Plays with cut-scene track 2.
+/// </summary>
+public class BusBlast : CutSceneHandler
+{
+    public delegate void ShowObjective();
+    public static event ShowObjective ShowLevelObjective;
+
+    protected override void SetSound(bool check)
+    {
+        SoundManager.instance.SetCutScene2(check);
+    }
+
+    protected override void RaiseShowLevelObjective()
+    {
+        if (ShowLevelObjective != null)
+        {
+            ShowLevelObjective();
+        }
+    }
+}
