@@ -1,0 +1,58 @@
+using System;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Starts the game as a fresh install (no saved prefs, static state as at process start) on the
+/// example's scene, and plays typed commands through the example.
+/// </summary>
+public static class Play
+{
+    public static void Launch()
+    {
+        Host.PrefsPath = null;
+        foreach (FieldInfo f in typeof(GameConstants).GetFields())
+        {
+            f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+        }
+        GameConstants.TotalLevels = 10;
+        GameConstants.isJoystick = true;
+        Time.timeScale = 1;
+        Host.BuildScene = GamePlayScene.Build;
+        Host.Load("GamePlay");
+    }
+
+    /// <summary>Launches, then starts the level from the level selection, the way a player does.</summary>
+    public static void Level(int level)
+    {
+        Launch();
+        PlayerPrefs.SetInt(MyPlayerPrefs.LevelsUnlocked, level);
+        Do("send PlayButton Click", "send LevelButton" + level + " Click", "wait 0.5");
+    }
+
+    public static void Do(params string[] commands)
+    {
+        foreach (string command in commands)
+        {
+            Program.Command(command.Split(' '));
+        }
+    }
+
+    public static GameObject Find(string name)
+    {
+        return Program.Find(name);
+    }
+
+    public static T Get<T>(string name)
+    {
+        return Find(name).GetComponent<T>();
+    }
+
+    public static bool Active(string name)
+    {
+        return Find(name).activeInHierarchy;
+    }
+}
