@@ -6,9 +6,15 @@ using UnityEngine;
 /// </summary>
 public class MainMenuHandler : MonoBehaviour
 {
+    // Off on a copy that sits on the level selection, whose own music GameManager starts.
+    public bool playMenuMusic = true;
+
     void OnEnable()
     {
-        SoundManager.instance.SetMainMenuMusic(true);
+        if (playMenuMusic)
+        {
+            SoundManager.instance.SetMainMenuMusic(true);
+        }
     }
 
     /// <summary>

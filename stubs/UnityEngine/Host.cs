@@ -65,7 +65,7 @@ namespace UnityEngine
             pendingScene = null;
             foreach (GameObject go in objects.ToArray())
             {
-                if (go.transform.parent == null && go.activeInHierarchy) SetActivity(go, false);
+                if (go.transform.parent == null) Deactivate(go);
             }
             foreach (GameObject go in objects)
             {
@@ -199,6 +199,14 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>Marks the object gone, then calls OnDisable down its tree if it was active.</summary>
+        static void Deactivate(GameObject go)
+        {
+            bool was = go.activeInHierarchy;
+            go.destroyed = true;
+            if (was) SetActivity(go, false);
+        }
+
         internal static void Deactivate(MonoBehaviour mb)
         {
             if (!mb.onEnabled) return;
@@ -220,7 +228,7 @@ namespace UnityEngine
             if (!obj) return;
             if (obj is GameObject go)
             {
-                if (go.activeInHierarchy) SetActivity(go, false);
+                Deactivate(go);
                 go.transform.SetParent(null);
                 MarkDestroyed(go);
             }
