@@ -13,13 +13,13 @@ public static class GamePlayScene
 {
     public const int Levels = 18;
     static int enemies;
+    static string prefix;
     static Image fade;
     static LevelHandler levels;
     static List<GameObject> persons;
 
     public static void Build(string scene)
     {
-        enemies = 0;
         persons = new List<GameObject>();
         var sound = Make("SoundManager").AddComponent<SoundManager>();
         foreach (FieldInfo f in typeof(SoundManager).GetFields())
@@ -155,9 +155,9 @@ public static class GamePlayScene
         gpm.fpsCam = fpsCam;
         gpm.myFpsPlayer = fpsPlayer;
         gpm.playerObj = soldier;
-        gpm.robotBattleHandler = Waves("RobotBattle", Level(17, 1, 0, "Win the robot battle: destroy every wave."), 3, 4);
-        gpm.prisonEscapeHandler = Waves("PrisonEscape", null, 2, 3);
         BuildLevels();
+        gpm.robotBattleHandler = Waves("RobotBattle", "Robot", Level(17, 1, 0, "Win the robot battle: destroy every wave."), 3, 4);
+        gpm.prisonEscapeHandler = Waves("PrisonEscape", "Prisoner", null, 2, 3);
         gpm.personSwitchingHandler.personsAtSpot = persons.ToArray();
     }
 
@@ -330,6 +330,8 @@ public static class GamePlayScene
     static GameObject Level(int i, int type, int kills, string objective)
     {
         var root = Make("Level" + i, null, false);
+        prefix = i + ".";
+        enemies = 0;
         levels.levels[i] = root;
         levels.levelTypes[i] = type;
         levels.enemiesToKill[i] = kills;
@@ -422,7 +424,7 @@ public static class GamePlayScene
     /// <summary>A melee enemy: child 8 its attack zone, 9 its alert zone, 10 its hit box.</summary>
     static void Melee(GameObject parent)
     {
-        string name = "Enemy" + ++enemies;
+        string name = "Enemy" + prefix + ++enemies;
         var body = Make(name, Make(name + "Root", parent), true, "Enemy");
         body.transform.position = new Vector3(enemies * 3, 0, 10);
         body.AddComponent<BoxCollider>();
@@ -462,9 +464,9 @@ public static class GamePlayScene
     }
 
     /// <summary>An enemy gunner at the given distance from the start; it fires within 30.</summary>
-    static void Gunner(GameObject parent, float distance)
+    static void Gunner(GameObject parent, float distance, string kind = "Gunner")
     {
-        var gunner = Make("Gunner" + ++enemies, parent, true, "Enemy");
+        var gunner = Make(kind + prefix + ++enemies, parent, true, "Enemy");
         gunner.transform.position = new Vector3(enemies % 5 * 3, 0, distance);
         gunner.AddComponent<BoxCollider>();
         gunner.AddComponent<CharacterDamage>();
@@ -472,14 +474,16 @@ public static class GamePlayScene
     }
 
     /// <summary>Wave handler with two waves of gunners within range; a level root starts it.</summary>
-    static RobotBattleHandler Waves(string name, GameObject root, int first, int second)
+    static RobotBattleHandler Waves(string name, string kind, GameObject root, int first, int second)
     {
         var handler = Make(name, root, root != null).AddComponent<RobotBattleHandler>();
         handler.waves = new GameObject[2];
         for (int w = 0; w < 2; w++)
         {
             handler.waves[w] = Make(name + "Wave" + (w + 1), null, false);
-            for (int k = 0; k < (w == 0 ? first : second); k++) Gunner(handler.waves[w], 20);
+            prefix = w + 1 + ".";
+            enemies = 0;
+            for (int k = 0; k < (w == 0 ? first : second); k++) Gunner(handler.waves[w], 20, kind);
         }
         return handler;
     }

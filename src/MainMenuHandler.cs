@@ -6,15 +6,9 @@ using UnityEngine;
 /// </summary>
 public class MainMenuHandler : MonoBehaviour
 {
-    // Off on a copy that sits on the level selection, whose own music GameManager starts.
-    public bool playMenuMusic = true;
-
     void OnEnable()
     {
-        if (playMenuMusic)
-        {
-            SoundManager.instance.SetMainMenuMusic(true);
-        }
+        SoundManager.instance.SetMainMenuMusic(true);
     }
 
     /// <summary>
