@@ -106,7 +106,10 @@ public static class Program
         return word;
     }
 
-    /// <summary>Whether the object is active, and each component's public values of simple types.</summary>
+    /// <summary>
+    /// Whether the object is active, and each component's public values of simple types (numbers,
+    /// bools, strings, enums, vectors, colours; objects by name).
+    /// </summary>
     public static string Show(GameObject go)
     {
         string text = go.name + (go.activeInHierarchy ? " active" : " inactive") + Environment.NewLine;
@@ -125,7 +128,7 @@ public static class Program
 
     static string Value(string name, Type type, Func<object> read)
     {
-        if (!(type.IsPrimitive || type.IsEnum || type == typeof(string))) return null;
+        if (!(type.IsValueType || type == typeof(string) || typeof(UnityEngine.Object).IsAssignableFrom(type))) return null;
         return name + "=" + Convert.ToString(read(), CultureInfo.InvariantCulture);
     }
 }

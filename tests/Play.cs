@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -39,6 +40,23 @@ public static class Play
         {
             Program.Command(command.Split(' '));
         }
+    }
+
+    /// <summary>What the game logs while the commands run (ads, banners, level logs).</summary>
+    public static string Output(params string[] commands)
+    {
+        TextWriter console = Console.Out;
+        var log = new StringWriter();
+        Console.SetOut(log);
+        try
+        {
+            Do(commands);
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return log.ToString();
     }
 
     public static GameObject Find(string name)
