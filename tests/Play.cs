@@ -12,9 +12,10 @@ using Xunit;
 /// </summary>
 public static class Play
 {
-    public static void Launch()
+    /// <summary>A new process: static state reset; the saved prefs cleared unless kept (a later launch).</summary>
+    public static void Launch(bool keepPrefs = false)
     {
-        Host.PrefsPath = null;
+        if (!keepPrefs) Host.PrefsPath = null;
         foreach (FieldInfo f in typeof(GameConstants).GetFields())
         {
             f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
