@@ -126,8 +126,6 @@ namespace UnityEngine
         public bool activeSelf { get; internal set; }
         public Transform transform { get; }
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name)
         {
             this.name = name;
