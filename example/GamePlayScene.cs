@@ -250,7 +250,7 @@ public static class GamePlayScene
     {
         var tutorial = Make("Tutorial", Level(0, 0, 0, "Learn to fly, kick and punch.")).AddComponent<TutorialHandler>();
         tutorial.tips = new[] { Make("Tip1", tutorial.gameObject, false), Make("Tip2", tutorial.gameObject, false), Make("Tip3", tutorial.gameObject, false) };
-        Button("TipNextButton", tutorial.gameObject, tutorial.NextTipClicked);
+        foreach (GameObject tip in tutorial.tips) Button("TipNextButton", tip, tutorial.NextTipClicked);
 
         GameObject root = Level(1, 1, 2, "Stop the drug deal: beat the two dealers.");
         var drugs = Scene<DrugDealing>(root, 1, "dummyCriminals", "realCriminals");
@@ -319,7 +319,7 @@ public static class GamePlayScene
         engines.gameObject.AddComponent<BoxCollider>();
         Make("SwitchMarker12", engines.gameObject);
         Make("SwitchMesh12", engines.gameObject).AddComponent<SkinnedMeshRenderer>();
-        engines.finalSpot = FinalSpot("FinalSpot12", root);
+        engines.finalSpot = Make("FinalSpot12", root, false);
         engines.mapPoint = Make("SwitchMapPoint12", root);
         CutScene<PersonHitHandler>(13, 1, "A hit and run: catch the gang.");
         CutScene<RoofTopFireHandler>(14, 1, "Fire on the roof top: fight the arsonists.");
