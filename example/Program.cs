@@ -58,6 +58,11 @@ public static class Program
                 Host.Step(Frame);
                 break;
             case "drag":
+                if (!Find(w[1]).activeInHierarchy)
+                {
+                    Console.WriteLine(w[1] + " is not active");
+                    break;
+                }
                 foreach (EventTrigger trigger in Host.Components(Find(w[1])).OfType<EventTrigger>())
                 {
                     trigger.OnBeginDrag(new PointerEventData { position = new Vector2(Number(w[2]), Number(w[3])) });
