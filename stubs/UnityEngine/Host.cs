@@ -245,7 +245,6 @@ namespace UnityEngine
             go.destroyed = true;
             objects.Remove(go);
             foreach (Component c in go.components) c.destroyed = true;
-            StopRoutines(r => r.owner.gameObject == go);
             foreach (Transform child in go.transform.children) MarkDestroyed(child.gameObject);
         }
 
