@@ -27,32 +27,32 @@ public class DataMaster : MonoBehaviour
             StartCoroutine(ShowDailyAward());
         }
 
-        // Static flag keeps gameStartTime from being reset when this Awake runs again on a later
-        // scene load.
+        // Static flag keeps gameStartTime from being reset, and the saved total from being read and
+        // claimed again, when this Awake runs again on a later scene load.
         if (!GameConstants.updateTimeSpan)
         {
             GameConstants.updateTimeSpan = true;
             Debug.Log("gameJustStarted");
             GameConstants.gameStartTime = Convert.ToInt64(DateTime.Now.ToBinary().ToString());
-        }
 
-        currentDate = System.DateTime.Now;
-        // With no saved quit time the default is now, so the offline gap comes out as zero.
-        long temp = Convert.ToInt64(PlayerPrefs.GetString("sysString", System.DateTime.Now.ToBinary().ToString()));
-        System.TimeSpan GetDifference = System.TimeSpan.Parse(PlayerPrefs.GetString("differnce", System.TimeSpan.Zero.ToString()));
-        oldDate = System.DateTime.FromBinary(temp);
-        GameConstants.difference = GetDifference;
-        System.TimeSpan difference = currentDate.Subtract(oldDate);
-        GameConstants.difference = GameConstants.difference + difference;
-        Debug.Log("Difference: " + GameConstants.difference);
-        // Days counts whole days only: 23h59m gives 0, 1d0h1m gives 1.
-        if (GameConstants.difference.Days >= 1)
-        {
-            Debug.Log("Claim Reward");
-            ConsoliAds.Instance.LogScreen(ConsoliAds.Instance.productName + " Daily Reward Claimed ");
-            // Subtracting the span from itself zeroes the running total after a claim.
-            GameConstants.difference = GameConstants.difference - GameConstants.difference;
-            StartCoroutine(ShowDailyAward());
+            currentDate = System.DateTime.Now;
+            // With no saved quit time the default is now, so the offline gap comes out as zero.
+            long temp = Convert.ToInt64(PlayerPrefs.GetString("sysString", System.DateTime.Now.ToBinary().ToString()));
+            System.TimeSpan GetDifference = System.TimeSpan.Parse(PlayerPrefs.GetString("differnce", System.TimeSpan.Zero.ToString()));
+            oldDate = System.DateTime.FromBinary(temp);
+            GameConstants.difference = GetDifference;
+            System.TimeSpan difference = currentDate.Subtract(oldDate);
+            GameConstants.difference = GameConstants.difference + difference;
+            Debug.Log("Difference: " + GameConstants.difference);
+            // Days counts whole days only: 23h59m gives 0, 1d0h1m gives 1.
+            if (GameConstants.difference.Days >= 1)
+            {
+                Debug.Log("Claim Reward");
+                ConsoliAds.Instance.LogScreen(ConsoliAds.Instance.productName + " Daily Reward Claimed ");
+                // Subtracting the span from itself zeroes the running total after a claim.
+                GameConstants.difference = GameConstants.difference - GameConstants.difference;
+                StartCoroutine(ShowDailyAward());
+            }
         }
     }
 

@@ -542,6 +542,7 @@ public class GamePlayManager : MonoBehaviour
 		}
 		else
 		{
+			StartCoroutine(UpdateEnemyBar(0f));
 			if(enemiesKilledSoFar == totalEnemiesToKill)
 			{
 				// Wave mode: the counter restarts for the next wave. Every kill in this branch

@@ -736,8 +736,8 @@ public class GpUiManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Nothing here stops the count going below zero; the button being non-interactable is the only
-    /// guard.
+    /// Nothing here stops the count going below zero; the button, usable only while a pack is left,
+    /// is the only guard.
     /// </summary>
     public void HealthPackUsed()
     {
@@ -752,7 +752,7 @@ public class GpUiManager : MonoBehaviour
 
     public void ShowHealthPackButton(bool check)
     {
-        healthPackButton.interactable = check;
+        healthPackButton.interactable = check && healthPacksLeft > 0;
     }
 
     public void UpdateBulletsCount(string bulletsCount)

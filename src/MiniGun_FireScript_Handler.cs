@@ -37,11 +37,11 @@ public class MiniGun_FireScript_Handler : MonoBehaviour
     }
 
     /// <summary>
-    /// Unity's message for a bullet particle hitting a collider.
+    /// Unity's message for a bullet particle hitting a collider; there are bullets only while firing.
     /// </summary>
     void OnParticleCollision(GameObject other)
     {
-        if (other.CompareTag("Enemy"))
+        if (bullets.activeSelf && other.CompareTag("Enemy"))
         {
             if (GunBulletsFired != null)
             {

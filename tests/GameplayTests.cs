@@ -248,6 +248,14 @@ public class GameplayTests : IDisposable
     }
 
     [Fact]
+    public void MiniGunBulletsHurtNobodyWhileTheFireButtonIsUp()
+    {
+        Go(3);
+        Play.Do("send MiniGun OnParticleCollision Gunner3.1");
+        Assert.Equal(100f, Play.Get<CharacterDamage>("Gunner3.1").hitPoints);
+    }
+
+    [Fact]
     public void RescuePickUpPinsTheHeroThenTheDropAndFinalSpotEndTheLevel()
     {
         Go(2);
@@ -326,6 +334,22 @@ public class GameplayTests : IDisposable
     }
 
     [Fact]
+    public void TheHealthPackButtonStaysOffOnceNoPackIsLeft()
+    {
+        Level(12, (MyPlayerPrefs.healthPacks, 1));
+        Ok(12);
+        Play.Do("enter SwitchSpot12 Hero", "wait 2.5", "send WalkButton Press true", "wait 3", "send WalkButton Press false");
+        var soldier = Play.Get<FPSPlayer>("FPSPlayer");
+        Until(() => soldier.hitPoints < 100, 5);
+        Play.Do("send HealthPackButton Click");
+        float hp = soldier.hitPoints;
+        Until(() => soldier.hitPoints < hp, 3);
+        Assert.False(Play.Get<Button>("HealthPackButton").interactable);
+        Play.Do("send HealthPackButton Click");
+        Assert.Equal(0, PlayerPrefs.GetInt(MyPlayerPrefs.healthPacks));
+    }
+
+    [Fact]
     public void TouchDragTurnsTheSoldiersViewSlowerWhenZoomedAndTheSliderSetsZoomedSpeed()
     {
         Go(12);
@@ -389,6 +413,15 @@ public class GameplayTests : IDisposable
         Assert.True(Alive("Robot1.1") && Text("EnemyCount") == "0/3" && Time.timeScale == 1 && Off("LevelCompleteDialogue"));
     }
 
+    [Fact]
+    public void AWaveKillShowsInTheKillCountAtOnce()
+    {
+        Go(11);
+        Shoot("Gunner11.1");
+        Play.Do("wait 0.1");
+        Assert.Equal("1/2", Text("EnemyCount"));
+    }
+
     static void Level(int n, params (string key, int value)[] prefs)
     {
         Play.Launch();
@@ -423,6 +456,7 @@ public class GameplayTests : IDisposable
 
     static void Shoot(string enemy)
     {
+        Play.Do("send FireButton Press true");
         for (int k = 0; k < 40 && Alive(enemy); k++) Play.Do("send MiniGun OnParticleCollision " + enemy);
         Assert.False(Alive(enemy), enemy + " still alive");
     }

@@ -199,4 +199,13 @@ public class MenuTests
         Assert.True(Play.Active("DailyAwardDialogue"));
         Assert.True(SavedTotal() < TimeSpan.FromMinutes(1));
     }
+
+    [Fact]
+    public void ALaterSceneLoadInTheSameLaunchClaimsNothingAgain()
+    {
+        Play.Launch();
+        Assert.Contains("Daily Reward Claimed", LaunchAfter(11, 13));
+        Assert.DoesNotContain("Reward Claimed", Play.Output("send DailyAwardClose Click", "send PlayButton Click", "wait 1.5"));
+        Assert.False(Play.Active("DailyAwardDialogue"));
+    }
 }
