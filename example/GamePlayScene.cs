@@ -14,6 +14,7 @@ public static class GamePlayScene
     public const int Levels = 18;
     static int enemies;
     static string prefix;
+    static Vector3 start;
     static Image fade;
     static LevelHandler levels;
     static List<GameObject> persons;
@@ -172,9 +173,10 @@ public static class GamePlayScene
         ui.joystickBase = Make("JoystickBase", joystick).AddComponent<RectTransform>();
         ui.joyStickPosition = Make("JoystickHome", hud).AddComponent<RectTransform>();
         var timer = Make("TimerBar", hud, false);
+        var pauseButton = Button("PauseButton", hud, ui.ShowPauseDialogue, false).gameObject;
         ui.timerFiller = timer.AddComponent<Image>();
         ui.commonControls = new[] { joystick, Button("FlyButton", hud, ui.flyButtonPressed, false).gameObject,
-            Button("KickButton", hud, ui.KickButtonPressed, false).gameObject, Button("PunchButton", hud, ui.PunchButtonPressed, false).gameObject, timer };
+            Button("KickButton", hud, ui.KickButtonPressed, false).gameObject, Button("PunchButton", hud, ui.PunchButtonPressed, false).gameObject, timer, pauseButton };
         var rocket = Button("RocketButton", hud, ui.rocketFireButtonPressed, false);
         ui.rocketLauncherButton = rocket.GetComponent<Button>();
         var fire = Button("FireButton", hud, null, false);
@@ -195,13 +197,12 @@ public static class GamePlayScene
         ui.fpsControls = new[] { Hold("FpsFireButton", hud, ui.FireButtonPressed), Hold("ReloadButton", hud, ui.ReloadButtonPressed),
             Hold("WalkButton", hud, ui.WalkButtonPressed), Hold("SprintButton", hud, ui.SprintButtonPressed),
             Button("ZoomButton", hud, ui.ToggleButtonPressed, false).gameObject, Button("GrenadeButton", hud, ui.GrenadeButtonPressed, false).gameObject,
-            switchGun.gameObject, healthPack.gameObject, ui.bulletsCountTextField.gameObject, ui.healthPacksField.gameObject, touchArea, zoomSlider.gameObject };
+            switchGun.gameObject, healthPack.gameObject, ui.bulletsCountTextField.gameObject, ui.healthPacksField.gameObject, touchArea, zoomSlider.gameObject, pauseButton };
         ui.map = Make("Map", hud, false);
         ui.healthBarFiller = Make("HealthBar", hud).AddComponent<Image>();
         ui.staminaFiller = Make("StaminaBar", hud).AddComponent<Image>();
         ui.criminalCount = Make("EnemyCount", hud).AddComponent<Text>();
         ui.GlowImage = Make("Glow", hud, false);
-        Button("PauseButton", hud, ui.ShowPauseDialogue);
         ui.realLoading = Make("Loading", hud, false);
         ui.dummyLoading = Make("DummyLoading", hud, false);
         fade = ui.fadeImage = Make("FadeImage", hud, false).AddComponent<Image>();
@@ -291,6 +292,8 @@ public static class GamePlayScene
         persons.Add(trios.realCivilian);
         persons.Add(trios.realCivilian2);
         levels.pickUpPositions[5] = Make("PickUpPoint5", root).transform;
+        levels.pickUpPositions[5].position = new Vector3(5, 0, 15);
+        trios.pickingPosition2.transform.position = new Vector3(5, 0, 25);
         Gunner(trios.realCriminals, 40);
         Gunner(trios.realCriminals, 40);
 
@@ -337,6 +340,7 @@ public static class GamePlayScene
         levels.enemiesToKill[i] = kills;
         levels.objectives[i] = objective;
         levels.startPositions[i] = Make("Start" + i, root).transform;
+        levels.startPositions[i].position = start = new Vector3(i, 0, 0);
         return root;
     }
 
@@ -393,6 +397,7 @@ public static class GamePlayScene
         Spot(spot);
         persons.Add(person);
         levels.pickUpPositions[i] = Make("PickUpPoint" + i, root).transform;
+        levels.pickUpPositions[i].position = new Vector3(i, 0, 15);
         var drop = Make("DropPoint" + i, root).AddComponent<DropPerson>();
         drop.gameObject.AddComponent<BoxCollider>();
         Make("DropMarker" + i, drop.gameObject);
@@ -426,7 +431,7 @@ public static class GamePlayScene
     {
         string name = "Enemy" + prefix + ++enemies;
         var body = Make(name, Make(name + "Root", parent), true, "Enemy");
-        body.transform.position = new Vector3(enemies * 3, 0, 10);
+        body.transform.position = start + new Vector3(enemies * 3, 0, 10);
         body.AddComponent<BoxCollider>();
         body.AddComponent<CharacterDamage>();
         body.AddComponent<EnemyHealth>();
@@ -463,11 +468,11 @@ public static class GamePlayScene
         Mover(body, body.transform.position, body.transform.position + new Vector3(0, 0, 10), 1);
     }
 
-    /// <summary>An enemy gunner at the given distance from the start; it fires within 30.</summary>
+    /// <summary>An enemy gunner at the given distance ahead of the start (of the origin for waves); it fires within 30.</summary>
     static void Gunner(GameObject parent, float distance, string kind = "Gunner")
     {
         var gunner = Make(kind + prefix + ++enemies, parent, true, "Enemy");
-        gunner.transform.position = new Vector3(enemies % 5 * 3, 0, distance);
+        gunner.transform.position = start + new Vector3(enemies % 5 * 3, 0, distance);
         gunner.AddComponent<BoxCollider>();
         gunner.AddComponent<CharacterDamage>();
         gunner.AddComponent<NPCAttack>();
@@ -483,6 +488,7 @@ public static class GamePlayScene
             handler.waves[w] = Make(name + "Wave" + (w + 1), null, false);
             prefix = w + 1 + ".";
             enemies = 0;
+            start = Vector3.zero;
             for (int k = 0; k < (w == 0 ? first : second); k++) Gunner(handler.waves[w], 20, kind);
         }
         return handler;

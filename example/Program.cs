@@ -43,7 +43,18 @@ public static class Program
                 Host.Run(Number(w[1]), Frame);
                 break;
             case "send":
-                Find(w[1]).SendMessage(w[2], w.Length > 3 ? Argument(w[3]) : null);
+                if (w[2] == "PurchaseSuccessful")
+                {
+                    Console.WriteLine("the billing service answers purchases");
+                    break;
+                }
+                object argument = w.Length > 3 ? Argument(w[3]) : null;
+                if (w.Length > 3 && argument == null)
+                {
+                    Console.WriteLine("no active object named " + w[3]);
+                    break;
+                }
+                Find(w[1]).SendMessage(w[2], argument);
                 Host.Step(Frame);
                 break;
             case "enter":
@@ -102,10 +113,10 @@ public static class Program
         return found;
     }
 
-    /// <summary>A number, true/false, another object's name (its GameObject), or a word.</summary>
+    /// <summary>A number, true/false, another object's name (its active GameObject, else null), or a word.</summary>
     static object Argument(string word)
     {
-        if (Host.Objects.Any(o => o.name == word)) return Find(word);
+        if (Host.Objects.Any(o => o.name == word)) return Host.Objects.FirstOrDefault(o => o.name == word && o.activeInHierarchy);
         if (bool.TryParse(word, out bool flag)) return flag;
         if (double.TryParse(word, NumberStyles.Float, CultureInfo.InvariantCulture, out double number)) return number;
         return word;

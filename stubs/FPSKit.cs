@@ -1,6 +1,7 @@
 // Stand-in for the first-person soldier kit asset (outside code): a small working replacement
 // written from its callers.
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -137,27 +138,31 @@ public class SmoothMouseLook : MonoBehaviour
 
 /// <summary>
 /// The soldier's guns and grenades, acting on inputControl (an inspector field: the soldier's
-/// InputControl).
+/// InputControl). With no physics world, a shot hits the nearest living enemy within the gun's
+/// range of the soldier, and a grenade each one within its blast radius.
 /// </summary>
 public class WeaponBehavior : MonoBehaviour
 {
     /// <summary>
-    /// One gun: rounds per clip, rounds loaded and in reserve, shots per second.
+    /// One gun: rounds per clip, rounds loaded and in reserve, shots per second, damage per shot
+    /// and range.
     /// </summary>
     [Serializable]
     public class Gun
     {
         public string name;
         public int roundsPerClip, loaded, reserve;
-        public float fireRate;
+        public float fireRate, damage, range;
 
-        public Gun(string name, int roundsPerClip, int reserve, float fireRate)
+        public Gun(string name, int roundsPerClip, int reserve, float fireRate, float damage, float range)
         {
             this.name = name;
             this.roundsPerClip = roundsPerClip;
             this.loaded = roundsPerClip;
             this.reserve = reserve;
             this.fireRate = fireRate;
+            this.damage = damage;
+            this.range = range;
         }
     }
 
@@ -165,14 +170,21 @@ public class WeaponBehavior : MonoBehaviour
     public static event BulletsCount UpdateBulletsCount;
 
     public InputControl inputControl;
-    public Gun[] guns = { new Gun("rifle", 30, 90, 8f), new Gun("shotgun", 8, 24, 1.5f), new Gun("sniper", 5, 15, 1f) };
+    public Gun[] guns = { new Gun("rifle", 30, 90, 8f, 20f, 50f), new Gun("shotgun", 8, 24, 1.5f, 60f, 15f), new Gun("sniper", 5, 15, 1f, 100f, 150f) };
     public int currentGun;
     public int grenades = 3;
+    public float grenadeDamage = 100f;
+    public float blastRadius = 10f;
     // The count last raised, "loaded/reserve".
     public string bulletsCount;
 
     float cooldown;
     bool reloadWasHeld;
+
+    void Start()
+    {
+        RaiseCount();
+    }
 
     void Update()
     {
@@ -193,6 +205,10 @@ public class WeaponBehavior : MonoBehaviour
             if (grenades > 0)
             {
                 grenades--;
+                foreach (CharacterDamage enemy in Enemies(blastRadius))
+                {
+                    Hurt(enemy, grenadeDamage, true);
+                }
             }
         }
 
@@ -206,7 +222,45 @@ public class WeaponBehavior : MonoBehaviour
             gun.loaded--;
             cooldown += 1f / gun.fireRate;
             RaiseCount();
+            CharacterDamage nearest = null;
+            foreach (CharacterDamage enemy in Enemies(gun.range))
+            {
+                if (nearest == null || Distance(enemy) < Distance(nearest))
+                {
+                    nearest = enemy;
+                }
+            }
+            if (nearest != null)
+            {
+                Hurt(nearest, gun.damage, false);
+            }
         }
+    }
+
+    float Distance(CharacterDamage enemy)
+    {
+        return Vector3.Distance(inputControl.transform.position, enemy.transform.position);
+    }
+
+    /// <summary>The active enemies (the tag lookup finds only those) with hit points within the distance of the soldier.</summary>
+    List<CharacterDamage> Enemies(float distance)
+    {
+        var found = new List<CharacterDamage>();
+        foreach (GameObject enemy in GameObject.FindGameObjectsWithTag("Enemy"))
+        {
+            CharacterDamage damage = enemy.GetComponent<CharacterDamage>();
+            if (damage != null && Distance(damage) <= distance)
+            {
+                found.Add(damage);
+            }
+        }
+        return found;
+    }
+
+    void Hurt(CharacterDamage enemy, float damage, bool explosion)
+    {
+        Transform soldier = inputControl.transform;
+        enemy.ApplyDamage(damage, enemy.transform.position - soldier.position, soldier.position, soldier, true, explosion, null, 0f);
     }
 
     void Reload()

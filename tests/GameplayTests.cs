@@ -262,6 +262,7 @@ public class GameplayTests : IDisposable
         var hero = Play.Get<HeroCtrl>("Hero");
         Play.Do("send FlyButton Click", "enter dummySpot2 Hero");
         Assert.True(On("PickUpButton") && Off("Joystick", "FlyButton", "KickButton") && !hero.flying);
+        Assert.Equal(new Vector3(2, 0, 15).ToString(), hero.transform.position.ToString());
         Assert.Equal(0f, Drift());
         Play.Do("send PickUpButton Click");
         Assert.True(hero.pickingUp && Off("PickUpButton"));
@@ -297,10 +298,9 @@ public class GameplayTests : IDisposable
         Assert.False(Play.Get<HeroCtrl>("Hero").carrying);
         Play.Do("wait 1.5");
         Assert.False(On("FadeImage"));
-        Play.Find("pickingPosition25").transform.position = new Vector3(7, 0, 7);
         Play.Do("send TriosLevelHandler ShowPickingPosition", "enter pickingPosition25 Hero");
         Assert.True(On("PickUpButton"));
-        Assert.Equal(new Vector3(7, 0, 7).ToString(), Play.Find("Hero").transform.position.ToString());
+        Assert.Equal(new Vector3(5, 0, 25).ToString(), Play.Find("Hero").transform.position.ToString());
         Play.Do("send PickUpButton Click", "send Hero SwitchPersonInHand");
         Assert.False(On("realCivilian25"));
     }
@@ -331,6 +331,21 @@ public class GameplayTests : IDisposable
         Assert.InRange(soldier.position.z, 4f, 4.3f);
         Play.Do("send SprintButton Press true", "wait 1", "send SprintButton Press false", "wait 1");
         Assert.InRange(soldier.position.z, 12f, 12.8f);
+    }
+
+    [Fact]
+    public void TheSoldierShootsTheGunnersDownThenTheFirstWaveComesAndAGrenadeHurtsOnlyThoseNearby()
+    {
+        Go(12);
+        Play.Do("enter SwitchSpot12 Hero", "wait 2.5");
+        Assert.Equal("30/90", Text("BulletsCount"));
+        Play.Do("send FpsFireButton Press true");
+        Until(() => !Alive("Gunner12.1") && !Alive("Gunner12.2"), 3);
+        Play.Do("send FpsFireButton Press false", "wait 0.1");
+        Assert.True(Alive("Prisoner1.1") && Alive("Prisoner1.2") && Text("EnemyCount") == "0/2");
+        Play.Find("FPSPlayer").transform.position = new Vector3(-5, 0, 20);
+        Play.Do("send GrenadeButton Click");
+        Assert.True(!Alive("Prisoner1.1") && Play.Get<CharacterDamage>("Prisoner1.2").hitPoints == 100);
     }
 
     [Fact]
@@ -420,6 +435,18 @@ public class GameplayTests : IDisposable
         Shoot("Gunner11.1");
         Play.Do("wait 0.1");
         Assert.Equal("1/2", Text("EnemyCount"));
+    }
+
+    [Fact]
+    public void ABulletAtADeadRobotsNameMeetsNothing()
+    {
+        Play.Level(17);
+        Play.Do("send OkButton Click");
+        Shoot("Robot1.1");
+        Play.Do("wait 0.1");
+        Assert.Contains("no active object named Robot1.1", Play.Output("send MiniGun OnParticleCollision Robot1.1", "wait 0.1"));
+        Assert.True(Text("EnemyCount") == "1/3" && Alive("Robot1.2") && !Alive("Robot2.1"));
+        Assert.Contains(Host.Objects, o => o.name == "Robot1.1");
     }
 
     static void Level(int n, params (string key, int value)[] prefs)

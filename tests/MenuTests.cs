@@ -69,6 +69,7 @@ public class MenuTests
         }
         Assert.False(Play.Active("LevelSelection"));
         Assert.Equal("0/2", Play.Get<Text>("EnemyCount").text);
+        Assert.Equal(new Vector3(8, 0, 0).ToString(), Play.Find("Hero").transform.position.ToString());
     }
 
     [Fact]
@@ -105,6 +106,18 @@ public class MenuTests
         Assert.Equal(1f, Time.timeScale);
         Assert.True(Play.Active("Level8") && Play.Active("cutSceneCam8"));
         Assert.False(Play.Active("PauseDialogue") || Play.Active("FlyButton"));
+    }
+
+    [Fact]
+    public void ThePauseButtonShowsOnlyWithTheControls()
+    {
+        Play.Level(8);
+        Assert.False(Play.Active("PauseButton"));
+        Play.Do("wait 5", "send OkButton Click");
+        Assert.True(Play.Active("PauseButton"));
+        Play.Do("wait 101");
+        Assert.True(Play.Active("LevelFailDialogue"));
+        Assert.False(Play.Active("PauseButton"));
     }
 
     static void CompleteLevel3()

@@ -34,6 +34,16 @@ public class StoreAndSettingsTests
     }
 
     [Fact]
+    public void ATypedPurchaseAnswerIsRefused()
+    {
+        Play.Launch();
+        Play.Do("send StoreButton Click");
+        Assert.Contains("the billing service answers purchases", Play.Output("send Store PurchaseSuccessful " + Id + "double_time"));
+        Assert.True(Play.Active("StoreDoubleTime"));
+        Assert.Equal(0, PlayerPrefs.GetInt(MyPlayerPrefs.doubleTime));
+    }
+
+    [Fact]
     public void PaidDoubleTimeIsSavedAndHidesTheLevelFailOffer()
     {
         Play.Level(8);
@@ -76,7 +86,7 @@ public class StoreAndSettingsTests
         Play.Do("send StoreButton Click");
         Play.Get<StoreHandler>("Store").PurchaseSuccessful(Id + "remove_ads");
         Assert.False(Play.Active("StoreRemoveAds"));
-        string log = Play.Output("send StoreBack Click", "send PlayButton Click", "send LevelButton0 Click", "wait 1", "send PauseButton Click");
+        string log = Play.Output("send StoreBack Click", "send PlayButton Click", "send LevelButton11 Click", "wait 5", "send OkButton Click", "send PauseButton Click");
         Assert.Contains("Back To Level Selection Screen", log);
         Assert.True(Play.Active("PauseDialogue"));
         Assert.DoesNotContain("Ad:", log);
