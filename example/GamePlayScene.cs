@@ -291,8 +291,7 @@ public static class GamePlayScene
         Spot(trios.pickingPosition2);
         persons.Add(trios.realCivilian);
         persons.Add(trios.realCivilian2);
-        levels.pickUpPositions[5] = Make("PickUpPoint5", root).transform;
-        levels.pickUpPositions[5].position = new Vector3(5, 0, 15);
+        PickUpPoint(5, root);
         trios.pickingPosition2.transform.position = new Vector3(5, 0, 25);
         Gunner(trios.realCriminals, 40);
         Gunner(trios.realCriminals, 40);
@@ -396,8 +395,7 @@ public static class GamePlayScene
     {
         Spot(spot);
         persons.Add(person);
-        levels.pickUpPositions[i] = Make("PickUpPoint" + i, root).transform;
-        levels.pickUpPositions[i].position = new Vector3(i, 0, 15);
+        PickUpPoint(i, root);
         var drop = Make("DropPoint" + i, root).AddComponent<DropPerson>();
         drop.gameObject.AddComponent<BoxCollider>();
         Make("DropMarker" + i, drop.gameObject);
@@ -408,6 +406,12 @@ public static class GamePlayScene
         drop.fadeImage = fade;
         drop.fadeAmount = 0.05f;
         drop.fadeDelay = 0.02f;
+    }
+
+    static void PickUpPoint(int i, GameObject root)
+    {
+        levels.pickUpPositions[i] = Make("PickUpPoint" + i, root).transform;
+        levels.pickUpPositions[i].position = new Vector3(i, 0, 15);
     }
 
     static void Spot(GameObject spot)
@@ -483,12 +487,12 @@ public static class GamePlayScene
     {
         var handler = Make(name, root, root != null).AddComponent<RobotBattleHandler>();
         handler.waves = new GameObject[2];
+        start = Vector3.zero;
         for (int w = 0; w < 2; w++)
         {
             handler.waves[w] = Make(name + "Wave" + (w + 1), null, false);
             prefix = w + 1 + ".";
             enemies = 0;
-            start = Vector3.zero;
             for (int k = 0; k < (w == 0 ? first : second); k++) Gunner(handler.waves[w], 20, kind);
         }
         return handler;
