@@ -351,10 +351,7 @@ public class GameplayTests : IDisposable
     [Fact]
     public void TheHealthPackButtonStaysOffOnceNoPackIsLeft()
     {
-        Level(12, (MyPlayerPrefs.healthPacks, 1));
-        Ok(12);
-        Play.Do("enter SwitchSpot12 Hero", "wait 2.5", "send WalkButton Press true", "wait 3", "send WalkButton Press false");
-        var soldier = Play.Get<FPSPlayer>("FPSPlayer");
+        var soldier = SoldierInRange(1);
         Until(() => soldier.hitPoints < 100, 5);
         Play.Do("send HealthPackButton Click");
         float hp = soldier.hitPoints;
@@ -384,10 +381,7 @@ public class GameplayTests : IDisposable
     [Fact]
     public void SoldiersHealthPackHealsFiftyIsSavedAndItsDeathFailsTheLevel()
     {
-        Level(12, (MyPlayerPrefs.healthPacks, 2));
-        Ok(12);
-        Play.Do("enter SwitchSpot12 Hero", "wait 2.5", "send WalkButton Press true", "wait 3", "send WalkButton Press false");
-        var soldier = Play.Get<FPSPlayer>("FPSPlayer");
+        var soldier = SoldierInRange(2);
         var pack = Play.Get<Button>("HealthPackButton");
         Assert.True(Text("HealthPacks") == "2" && !pack.interactable);
         Until(() => soldier.hitPoints <= 50, 15);
@@ -455,6 +449,15 @@ public class GameplayTests : IDisposable
         foreach (var p in prefs) PlayerPrefs.SetInt(p.key, p.value);
         PlayerPrefs.SetInt(MyPlayerPrefs.LevelsUnlocked, n);
         Play.Do("send PlayButton Click", "send LevelButton" + n + " Click", "wait 0.5");
+    }
+
+    /// <summary>Level 12 with that many health packs: the switch to the soldier, who walks within the gunners' range.</summary>
+    static FPSPlayer SoldierInRange(int healthPacks)
+    {
+        Level(12, (MyPlayerPrefs.healthPacks, healthPacks));
+        Ok(12);
+        Play.Do("enter SwitchSpot12 Hero", "wait 2.5", "send WalkButton Press true", "wait 3", "send WalkButton Press false");
+        return Play.Get<FPSPlayer>("FPSPlayer");
     }
 
     static void ToObjective(int n)
