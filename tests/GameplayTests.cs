@@ -237,6 +237,8 @@ public class GameplayTests : IDisposable
         var rocket = Play.Get<Button>("RocketButton");
         Play.Do("send RocketButton Click");
         Assert.True(!rocket.interactable && Sound("rocketFireSound"));
+        Vector3 launched = Play.Find("HomingMissile(Clone)").transform.position;
+        Assert.InRange(Vector3.Distance(launched, Play.Find("Hero").transform.position), 0f, 2f);
         Play.Do("wait 1.5");
         Assert.Equal("1/2", Text("EnemyCount"));
         Assert.True(!Alive("Gunner3.1") && !Alive("HomingMissile(Clone)") && Sound("blastSound") && !rocket.interactable);

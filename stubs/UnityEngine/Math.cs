@@ -127,7 +127,19 @@ namespace UnityEngine
         Transform parentTransform;
         internal readonly List<Transform> children = new List<Transform>();
 
-        public Vector3 position { get; set; }
+        Vector3 worldPosition;
+
+        /// <summary>World position; setting it moves the children by the same offset.</summary>
+        public Vector3 position
+        {
+            get { return worldPosition; }
+            set
+            {
+                Vector3 offset = value - worldPosition;
+                worldPosition = value;
+                foreach (Transform child in children) child.position += offset;
+            }
+        }
         public Quaternion rotation { get; set; }
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
         public Vector3 up { get { return rotation.Rotate(Vector3.up); } }
