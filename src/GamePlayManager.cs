@@ -296,7 +296,7 @@ public class GamePlayManager : MonoBehaviour
 		{
 			GameConstants.isShowingWarning = true;
 			SoundManager.instance.PlayWarningBeepSound(true);
-			StartCoroutine(DisplayWarning());
+			StartCoroutine("DisplayWarning");
 			// The beep stops on its own after 3 seconds, even if the warning stays on.
 			StartCoroutine(OffBeepSound());
 		}
@@ -306,7 +306,7 @@ public class GamePlayManager : MonoBehaviour
 	{
 		GameConstants.isShowingWarning = false;
 		SoundManager.instance.PlayWarningBeepSound(false);
-		StopCoroutine(DisplayWarning());
+		StopCoroutine("DisplayWarning");
 		SetTexture(robotTextures[GameConstants.currentRobot]);
 	}
 
@@ -320,7 +320,7 @@ public class GamePlayManager : MonoBehaviour
 		{
 			yield return new WaitForSeconds(0.75f);
 			SetTexture(robotTextures[GameConstants.currentRobot]);
-			StartCoroutine(DisplayWarning());
+			StartCoroutine("DisplayWarning");
 		}
 	}
 

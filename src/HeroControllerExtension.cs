@@ -138,6 +138,7 @@ public class HeroControllerExtension : MonoBehaviour
         {
             NormalizedHealthLeft(normalized);
         }
+        GameConstants.hitPointsLeft = healthLeft;
     }
 
     public void HandleLandingEffect()

@@ -415,6 +415,7 @@ public class GameplayTests : IDisposable
         float health = Fill("HealthBar");
         Shoot("Robot1.1");
         Assert.Equal(health + 0.1f, Fill("HealthBar"), 3);
+        Assert.Equal(Play.Get<HeroControllerExtension>("Hero").healthLeft, GameConstants.hitPointsLeft);
         Assert.True(Off("Glow") && !Sound("warningBeep"));
         Shoot("Robot1.2");
         Assert.False(Alive("Robot2.1"));
