@@ -59,13 +59,14 @@ public static class Program
                 break;
             case "enter":
             case "exit":
-                Collider other = Find(w[2]).GetComponent<Collider>();
-                if (other == null || !other.enabled || !other.gameObject.activeInHierarchy)
+                // As in the engine, both objects need an enabled collider for a trigger to reach them.
+                string off = w.Skip(1).Take(2).FirstOrDefault(name => !(Find(name).GetComponent<Collider>() is Collider c && c.enabled && c.gameObject.activeInHierarchy));
+                if (off != null)
                 {
-                    Console.WriteLine(w[2] + " has no active collider");
+                    Console.WriteLine(off + " has no active collider");
                     break;
                 }
-                Find(w[1]).SendMessage(w[0] == "enter" ? "OnTriggerEnter" : "OnTriggerExit", other);
+                Find(w[1]).SendMessage(w[0] == "enter" ? "OnTriggerEnter" : "OnTriggerExit", Find(w[2]).GetComponent<Collider>());
                 Host.Step(Frame);
                 break;
             case "drag":
