@@ -17,7 +17,7 @@ public class LauncherMechanics_Handler : MonoBehaviour
 
     public void rocketLauncher_Clicked()
     {
-        GameObject missile = (GameObject)Instantiate(homingMissile, launchPoint.position, launchPoint.rotation);
+        GameObject missile = Instantiate(homingMissile, launchPoint.position, launchPoint.rotation);
         missile.SetActive(true);
         SoundManager.instance.SetRocketFiredSound(true);
         if (SetRocketButton != null)

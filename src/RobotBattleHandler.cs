@@ -26,7 +26,7 @@ public class RobotBattleHandler : MonoBehaviour
 
     public void ManageEnemies()
     {
-        GameObject wave = (GameObject)Instantiate(waves[currentWave]);
+        GameObject wave = Instantiate(waves[currentWave]);
         wave.SetActive(true);
         if (SetEnemiesToKill != null)
         {
