@@ -33,24 +33,21 @@ public class DataMaster : MonoBehaviour
         {
             GameConstants.updateTimeSpan = true;
             Debug.Log("gameJustStarted");
-            GameConstants.gameStartTime = Convert.ToInt64(DateTime.Now.ToBinary().ToString());
+            GameConstants.gameStartTime = DateTime.Now.ToBinary();
 
             currentDate = System.DateTime.Now;
             // With no saved quit time the default is now, so the offline gap comes out as zero.
-            long temp = Convert.ToInt64(PlayerPrefs.GetString("sysString", System.DateTime.Now.ToBinary().ToString()));
-            System.TimeSpan GetDifference = System.TimeSpan.Parse(PlayerPrefs.GetString("differnce", System.TimeSpan.Zero.ToString()));
-            oldDate = System.DateTime.FromBinary(temp);
-            GameConstants.difference = GetDifference;
-            System.TimeSpan difference = currentDate.Subtract(oldDate);
-            GameConstants.difference = GameConstants.difference + difference;
+            oldDate = System.DateTime.FromBinary(Convert.ToInt64(PlayerPrefs.GetString("sysString", System.DateTime.Now.ToBinary().ToString())));
+            GameConstants.difference = System.TimeSpan.Parse(PlayerPrefs.GetString("differnce", System.TimeSpan.Zero.ToString()));
+            GameConstants.difference += currentDate.Subtract(oldDate);
             Debug.Log("Difference: " + GameConstants.difference);
             // Days counts whole days only: 23h59m gives 0, 1d0h1m gives 1.
             if (GameConstants.difference.Days >= 1)
             {
                 Debug.Log("Claim Reward");
                 ConsoliAds.Instance.LogScreen(ConsoliAds.Instance.productName + " Daily Reward Claimed ");
-                // Subtracting the span from itself zeroes the running total after a claim.
-                GameConstants.difference = GameConstants.difference - GameConstants.difference;
+                // The running total starts again from zero after a claim.
+                GameConstants.difference = System.TimeSpan.Zero;
                 StartCoroutine(ShowDailyAward());
             }
         }
@@ -63,10 +60,8 @@ public class DataMaster : MonoBehaviour
     void OnApplicationQuit()
     {
         currentDate = System.DateTime.Now;
-        long LastDate = GameConstants.gameStartTime;
-        oldDate = System.DateTime.FromBinary(LastDate);
-        System.TimeSpan difference = currentDate.Subtract(oldDate);
-        GameConstants.difference = GameConstants.difference + difference;
+        oldDate = System.DateTime.FromBinary(GameConstants.gameStartTime);
+        GameConstants.difference += currentDate.Subtract(oldDate);
         Debug.Log(GameConstants.difference);
         PlayerPrefs.SetString("sysString", System.DateTime.Now.ToBinary().ToString());
         PlayerPrefs.SetString("differnce", GameConstants.difference.ToString());
