@@ -29,7 +29,7 @@ public class GamePlayManager : MonoBehaviour
 
 	public GameObject fpsCam, myFpsPlayer, playerObj;
 	InputControl playerInputControl;
-	FPSPlayer playerContoller;
+	FPSPlayer fpsPlayer;
 	ShakeCamera camObj;
 	public GameObject dustParticles;
 
@@ -222,7 +222,7 @@ public class GamePlayManager : MonoBehaviour
 		playerCamera = myPlayer.GetComponent<HeroCamera>();
 
 		playerInputControl = myFpsPlayer.GetComponent<InputControl>();
-		playerContoller = myFpsPlayer.GetComponent<FPSPlayer>();
+		fpsPlayer = myFpsPlayer.GetComponent<FPSPlayer>();
 		// GameConstants.currentRobot must be a valid index into robotTextures, or Awake throws
 		// before the rest of setup runs.
 		SetTexture(robotTextures[GameConstants.currentRobot]);
