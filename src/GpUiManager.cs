@@ -57,7 +57,6 @@ public class GpUiManager : MonoBehaviour
     private int levelNumber;
     private bool firstPersonActive;
 
-    //Second Part
     int currentGun;
     int totalGuns;
     int imageToShow;
@@ -68,7 +67,6 @@ public class GpUiManager : MonoBehaviour
     public Text bulletsCountTextField;
     public Text healthPacksField;
 
-    //Third part
     public Image fadeImage;
     public float fadeAmount;
     public float fadeDelay;
